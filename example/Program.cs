@@ -65,9 +65,10 @@ for (string line; (line = Console.ReadLine()) != null;)
             tick++;
             player.Update(false);
             game.Update();
-            if (Overlay() != overlay)
+            string now = Overlay();
+            if (now != overlay)
             {
-                Console.WriteLine($"Tick {tick}: overlay {overlay = Overlay()}");
+                Console.WriteLine($"Tick {tick}: overlay {overlay = now}");
             }
             microphone.played.ForEach(click => Console.WriteLine($"Tick {tick}: {click.sound} at volume {click.volume}"));
             microphone.played.Clear();
